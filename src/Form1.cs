@@ -2,6 +2,43 @@ namespace SolbeNia;
 
 public partial class Form1 : Form
 {
+    private List<sourceFileList> sourceFileListData = new List<sourceFileList>();
+    private List<clsFolderList> folderListData;
+    private sourceFileList? sourceFileListSelectedFolder;
+    private string userSelectedFolder;
+    private string treeSelectedFolder;
+    // Set by the Cancel button on the UI thread and read by the background listing.
+    private volatile bool tmp_cancel;
+    private List<clsMessageHeader> clsMessageHeaderListData = new List<clsMessageHeader>();
+
+    public Form1()
+    {
+        InitializeComponent();
+    }
+
+    private void Button_Cancel_Click(object sender, EventArgs e)
+    {
+        tmp_cancel = true;
+    }
+
+    /// <summary>
+    /// The tree image index of a folder's type, in the bar's order: 0 mail to 5 notes.
+    /// </summary>
+    private int getFileTypeIndex(string szName, string szContainerClass)
+    {
+        string[] types = { Constants.g_conv_type_CONTACT, Constants.g_conv_type_TASK, Constants.g_conv_type_APPOINTMENT, Constants.g_conv_type_JOURNAL, Constants.g_conv_type_NOTE };
+        return Array.FindIndex(types, szContainerClass.ToLower().Contains) + 1;
+    }
+
+    private void checkAllChildNodes(TreeNode treeNode, bool nodeChecked)
+    {
+        foreach (TreeNode node in treeNode.Nodes)
+        {
+            node.Checked = nodeChecked;
+            checkAllChildNodes(node, nodeChecked);
+        }
+    }
+
     /// <summary>
     /// Opens the load dialog modally and hands it the form's current source file list. Any
     /// exception while building or showing the dialog is reported in a message box rather than
@@ -18,7 +55,9 @@ public partial class Form1 : Form
             };
             browseDialog.FormClosed += (source, e) =>
             {
-
+                sourceFileListData.ForEach(item => treeView1.Nodes.Add(item.FilePath, item.FilePath, 10, 10));
+                refreshTreeData(Constants.g_conv_type_MAIL);
+                label1.Text = Constants.g_conv_type_MAIL;
             };
             // ShowDialog blocks until the dialog closes, so the tree is not rebuilt while files
             // are being chosen.
@@ -76,6 +115,7 @@ public partial class Form1 : Form
             // The root node's key and text are both the file path. That text is stripped from each
             // folder path below.
             var tnd1 = treeView1.Nodes.Add(item.FilePath, item.FilePath, imgidx, imgidx);
+            item.treeNode = tnd1;
 
             foreach (clsFolderList flist in folderListData)
             {
