@@ -90,6 +90,8 @@ public partial class Form1 : Form
 
         // Must pair with the BeginUpdate above, or the tree stops repainting.
         _ = treeView1.Invoke((MethodInvoker)(() => treeView1.EndUpdate()));
+        // Mono's EndUpdate does not repaint the nodes changed meanwhile.
+        treeView1.Invalidate();
     }
 
 
