@@ -412,16 +412,12 @@ public partial class Form1 : Form
 
         userSelectedFolder = "";
 
-        if (selectedFolder == null)
-        {
-            return;
-        }
-
         // Matches on node reference, so only a node stored in a source file entry's treeNode loads
-        // any messages.
+        // any messages. With no node selected (the tree was cleared meanwhile) nothing is listed,
+        // and the controls are still restored below.
         foreach (var item in sourceFileListData)
         {
-            if (item.treeNode == selectedFolder)
+            if (selectedFolder != null && item.treeNode == selectedFolder)
             {
                 sourceFileListSelectedFolder = item;
                 break;

@@ -171,6 +171,7 @@ public sealed class Form1Tests : IDisposable
         WriteMsg("plain.msg", "Plain", false);
         File.WriteAllText(Path.Combine(dir, "broken.msg"), "not a message");
         Load(dir);
+        Load(Store("Inbox\tIPF.Note"));
         ((Button)Find<OutlookBar>(form, "outlookBar1").Buttons[1]).PerformClick();
 
         var rows = SelectRoot().Items.Cast<ListViewItem>().Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(cell => cell.Text).ToArray()).OrderBy(cells => cells[3]).ToList();
@@ -179,7 +180,14 @@ public sealed class Form1Tests : IDisposable
         Assert.Equal(new[] { "Alice <alice@example.com>", "Bob <bob@example.com>; ", "Carol <carol@example.com>; ", "Full", new DateTime(2024, 5, 17, 10, 30, 0, DateTimeKind.Utc).ToLocalTime().ToString(), "True", "IPM.Note" }, rows[0]);
         Assert.Equal(new[] { "alice@example.com <alice@example.com>", "Bob <bob@example.com>; ", "", "Plain" }, rows[1].Take(4));
         Assert.Equal(new[] { "False", "IPM.Note" }, rows[1].Skip(5));
-    }
+
+        // Rebuilding the tree moves the selection from node to node while it clears them; the
+        // listings that this starts find no node selected, and must still unlock the tree.
+        ((Button)Find<OutlookBar>(form, "outlookBar1").Buttons[0]).PerformClick();
+        for (var end = DateTime.Now.AddSeconds(1); DateTime.Now < end; Thread.Sleep(5))
+        {
+            Application.DoEvents();
+        }
         Assert.True(Tree.Enabled);
         Assert.False(Find<Panel>(form, "Panel_Loading").Visible);
     }
