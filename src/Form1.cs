@@ -48,7 +48,7 @@ public partial class Form1 : Form
     {
         try
         {
-            var browseDialog = new BrowseLoadDialog
+            using var browseDialog = new BrowseLoadDialog
             {
                 StartPosition = FormStartPosition.CenterScreen,
                 sourceFileListData = sourceFileListData
@@ -620,6 +620,7 @@ public partial class Form1 : Form
                             }
                             szSubject = mailMsg.Subject;
                             szDate = mailMsg.Date.ToString();
+                            szBody = sb.Clear().Append(mailMsg.Body).ToString();
                             // The default DateTime is detected by comparing text forms with the
                             // same formatting. In that case a date is searched for in the body
                             // text instead, which falls back to the current time.
@@ -774,7 +775,7 @@ public partial class Form1 : Form
     {
         try
         {
-            FileStream fs = new FileStream(filepath, FileMode.Create, FileAccess.Write);
+            using FileStream fs = new FileStream(filepath, FileMode.Create, FileAccess.Write);
             fs.Write(contents, 0, contents.Length);
             fs.Close();
             return true;
@@ -794,7 +795,7 @@ public partial class Form1 : Form
         string sztext = "";
         try
         {
-            var rb = new RichTextBox();
+            using var rb = new RichTextBox();
             rb.Rtf = szData;
             sztext = rb.Text;
         }

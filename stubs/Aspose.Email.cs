@@ -19,6 +19,7 @@ namespace Aspose.Email
         public MailAddressCollection CC { get; } = new MailAddressCollection();
         public MailAddressCollection Bcc { get; } = new MailAddressCollection();
         public string Subject { get; set; }
+        public string Body { get; set; }
         public DateTime Date { get; set; }
         public List<object> Attachments { get; set; }
     }
@@ -53,6 +54,7 @@ namespace Aspose.Email.Mapi
                 list.Add(new MailAddress { DisplayName = NullIfEmpty(recipient.DisplayName), Address = recipient.Email });
             }
             mail.Subject = msg.Subject;
+            mail.Body = msg.BodyText;
             mail.Date = msg.SentOn?.LocalDateTime ?? default;
             mail.Attachments = msg.Attachments;
             return mapiMessage;
