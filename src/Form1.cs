@@ -8,7 +8,7 @@ public partial class Form1 : Form
     private string userSelectedFolder;
     private string treeSelectedFolder;
     // Set by the Cancel button on the UI thread and read by the background listing.
-    private volatile bool tmp_cancel;
+    private volatile bool cancelRequested;
     private List<clsMessageHeader> clsMessageHeaderListData = new List<clsMessageHeader>();
 
     public Form1()
@@ -18,7 +18,7 @@ public partial class Form1 : Form
 
     private void Button_Cancel_Click(object sender, EventArgs e)
     {
-        tmp_cancel = true;
+        cancelRequested = true;
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ public partial class Form1 : Form
     /// exception while building or showing the dialog is reported in a message box rather than
     /// passed up.
     /// </summary>
-    private void Browse_Load_Click(object e, EventArgs o)
+    private void Browse_Load_Click(object sender, EventArgs e)
     {
         try
         {
@@ -505,7 +505,7 @@ public partial class Form1 : Form
         {
             // The cancel flag is reset for each run and checked before every file. Setting it
             // stops the loop after the file in progress.
-            tmp_cancel = false;
+            cancelRequested = false;
             if (Directory.Exists(fileItem.FilePath))
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -518,7 +518,7 @@ public partial class Form1 : Form
                     try
                     {
                         string szBody = sb.ToString();
-                        if (tmp_cancel)
+                        if (cancelRequested)
                         {
                             break;
                         }
@@ -763,9 +763,9 @@ public partial class Form1 : Form
             backgroundWork.RunWorkerAsync();
 
         }
-        catch (Exception EX)
+        catch (Exception ex)
         {
-            MessageBox.Show(EX.Message.ToString(), pd.pd_title);
+            MessageBox.Show(ex.Message, pd.pd_title);
         }
     }
     /// <summary>
