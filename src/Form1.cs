@@ -481,12 +481,11 @@ public partial class Form1 : Form
     /// </summary>
     private DateTime getDateFromText(string szText)
     {
-        string szPattern = Constants.g_date_regex_pattern;
-        System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(szText, szPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(szText, Constants.g_date_regex_pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         if (match.Success)
         {
             DateTime dt;
-            if (DateTime.TryParse(match.Value.ToString(), out dt))
+            if (DateTime.TryParse(match.Value, out dt))
             {
                 return dt;
             }
@@ -624,7 +623,7 @@ public partial class Form1 : Form
                             // The default DateTime is detected by comparing text forms with the
                             // same formatting. In that case a date is searched for in the body
                             // text instead, which falls back to the current time.
-                            if (szDate.ToString() == default(DateTime).ToString())
+                            if (szDate == default(DateTime).ToString())
                             {
                                 szDate = getDateFromText(szBody).ToString();
                             }
@@ -640,7 +639,7 @@ public partial class Form1 : Form
                             // numbers stay consecutive even when some files are skipped.
                             msgHeader.no = nCount;
                             msgHeader.cPath = msgFile;
-                            msgHeader.Date = szDate.ToString();
+                            msgHeader.Date = szDate;
                             msgHeader.From = szFrom;
                             msgHeader.Subject = szSubject;
                             msgHeader.szTo = szTo;
