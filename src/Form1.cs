@@ -105,7 +105,7 @@ public partial class Form1 : Form
         // Clears the existing nodes before re-adding them, so switching type never leaves folders
         // from the previous type behind.
         treeView1.Nodes.Clear();
-        char chrFlag1 = '\\';
+        char chrSeparator = '\\';
 
         foreach (sourceFileList item in sourceFileListData)
         {
@@ -128,19 +128,19 @@ public partial class Form1 : Form
                 // constant containing upper-case letters can never match.
                 if (szType == Constants.g_conv_type_MAIL)
                 {
-                    string x = "";
+                    string szKey = "";
                     // Reset for each folder, so the first path segment always attaches to the
                     // file's root node.
                     TreeNode tnd = null;
-                    var szdflp = flist.FullPath;
-                    if (szdflp != null)
+                    var szFolderPath = flist.FullPath;
+                    if (szFolderPath != null)
                     {
                         // Replace removes every occurrence of the file path text, not just a
                         // leading one. What remains is split on backslashes. For example,
                         // "C:\a.pst\Inbox\Sub" minus "C:\a.pst" gives "\Inbox\Sub", which splits
                         // into "", "Inbox" and "Sub".
-                        szdflp = szdflp.Replace(tnd1.Text, "");
-                        foreach (var itm in szdflp.Split(chrFlag1))
+                        szFolderPath = szFolderPath.Replace(tnd1.Text, "");
+                        foreach (var itm in szFolderPath.Split(chrSeparator))
                         {
                             // Skips the empty segments that come from leading, doubled or trailing
                             // backslashes.
@@ -149,18 +149,18 @@ public partial class Form1 : Form
                                 // Keys accumulate with a trailing backslash. Using the example
                                 // above, "Inbox" gets the key "Inbox\" and "Sub" gets
                                 // "Inbox\Sub\", so a node's key is its full relative path.
-                                x = x + itm + chrFlag1;
-                                var imd = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
+                                szKey = szKey + itm + chrSeparator;
+                                var imageIndex = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
 
                                 // The search covers every level under this file's root. A folder
                                 // that shares a path prefix with one already added reuses the
                                 // existing nodes instead of creating duplicates.
-                                TreeNode[] tnd2 = tnd1.Nodes.Find(x, true);
+                                TreeNode[] tnd2 = tnd1.Nodes.Find(szKey, true);
                                 if (tnd2.Length == 0)
                                 {
                                     // The first new segment goes under the file root. Later
                                     // segments go under the node reached by the previous segment.
-                                    tnd = tnd == null ? tnd1.Nodes.Add(x, itm, imd, imd) : tnd.Nodes.Add(x, itm, imd, imd);
+                                    tnd = tnd == null ? tnd1.Nodes.Add(szKey, itm, imageIndex, imageIndex) : tnd.Nodes.Add(szKey, itm, imageIndex, imageIndex);
                                 }
                                 else
                                 {
@@ -176,23 +176,23 @@ public partial class Form1 : Form
                 }
                 else if (szType == Constants.g_conv_type_CONTACT)
                 {
-                    string x = "";
+                    string szKey = "";
                     TreeNode tnd = null;
-                    var szdflp = flist.FullPath;
-                    if(szdflp != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_CONTACT))
+                    var szFolderPath = flist.FullPath;
+                    if(szFolderPath != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_CONTACT))
                     {
-                        szdflp = szdflp.Replace(tnd1.Text, "");
-                        foreach (var itm in szdflp.Split(chrFlag1))
+                        szFolderPath = szFolderPath.Replace(tnd1.Text, "");
+                        foreach (var itm in szFolderPath.Split(chrSeparator))
                         {
                             if (itm != "")
                             {
-                                x = x + itm + chrFlag1;
-                                var imd = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
+                                szKey = szKey + itm + chrSeparator;
+                                var imageIndex = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
 
-                                TreeNode[] tnd2 = tnd1.Nodes.Find(x, true);
+                                TreeNode[] tnd2 = tnd1.Nodes.Find(szKey, true);
                                 if (tnd2.Length == 0)
                                 {
-                                    tnd = tnd == null ? tnd1.Nodes.Add(x, itm, imd, imd) : tnd.Nodes.Add(x, itm, imd, imd);
+                                    tnd = tnd == null ? tnd1.Nodes.Add(szKey, itm, imageIndex, imageIndex) : tnd.Nodes.Add(szKey, itm, imageIndex, imageIndex);
                                 }
                                 else
                                 {
@@ -206,23 +206,23 @@ public partial class Form1 : Form
                 }
                 else if (szType == Constants.g_conv_type_TASK)
                 {
-                    string x = "";
+                    string szKey = "";
                     TreeNode tnd = null;
-                    var szdflp = flist.FullPath;
-                    if (szdflp != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_TASK))
+                    var szFolderPath = flist.FullPath;
+                    if (szFolderPath != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_TASK))
                     {
-                        szdflp = szdflp.Replace(tnd1.Text, "");
-                        foreach (var itm in szdflp.Split(chrFlag1))
+                        szFolderPath = szFolderPath.Replace(tnd1.Text, "");
+                        foreach (var itm in szFolderPath.Split(chrSeparator))
                         {
                             if (itm != "")
                             {
-                                x = x + itm + chrFlag1;
-                                var imd = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
+                                szKey = szKey + itm + chrSeparator;
+                                var imageIndex = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
 
-                                TreeNode[] tnd2 = tnd1.Nodes.Find(x, true);
+                                TreeNode[] tnd2 = tnd1.Nodes.Find(szKey, true);
                                 if (tnd2.Length == 0)
                                 {
-                                    tnd = tnd == null ? tnd1.Nodes.Add(x, itm, imd, imd) : tnd.Nodes.Add(x, itm, imd, imd);
+                                    tnd = tnd == null ? tnd1.Nodes.Add(szKey, itm, imageIndex, imageIndex) : tnd.Nodes.Add(szKey, itm, imageIndex, imageIndex);
                                 }
                                 else
                                 {
@@ -238,23 +238,23 @@ public partial class Form1 : Form
                 }
                 else if (szType == Constants.g_conv_type_APPOINTMENT)
                 {
-                    string x = "";
+                    string szKey = "";
                     TreeNode tnd = null;
-                    var szdflp = flist.FullPath;
-                    if (szdflp != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_APPOINTMENT))
+                    var szFolderPath = flist.FullPath;
+                    if (szFolderPath != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_APPOINTMENT))
                     {
-                        szdflp = szdflp.Replace(tnd1.Text, "");
-                        foreach (var itm in szdflp.Split(chrFlag1))
+                        szFolderPath = szFolderPath.Replace(tnd1.Text, "");
+                        foreach (var itm in szFolderPath.Split(chrSeparator))
                         {
                             if (itm != "")
                             {
-                                x = x + itm + chrFlag1;
-                                var imd = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
+                                szKey = szKey + itm + chrSeparator;
+                                var imageIndex = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
 
-                                TreeNode[] tnd2 = tnd1.Nodes.Find(x, true);
+                                TreeNode[] tnd2 = tnd1.Nodes.Find(szKey, true);
                                 if (tnd2.Length == 0)
                                 {
-                                    tnd = tnd == null ? tnd1.Nodes.Add(x, itm, imd, imd) : tnd.Nodes.Add(x, itm, imd, imd);
+                                    tnd = tnd == null ? tnd1.Nodes.Add(szKey, itm, imageIndex, imageIndex) : tnd.Nodes.Add(szKey, itm, imageIndex, imageIndex);
                                 }
                                 else
                                 {
@@ -270,23 +270,23 @@ public partial class Form1 : Form
                 }
                 else if (szType == Constants.g_conv_type_JOURNAL)
                 {
-                    string x = "";
+                    string szKey = "";
                     TreeNode tnd = null;
-                    var szdflp = flist.FullPath;
-                    if (szdflp != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_JOURNAL))
+                    var szFolderPath = flist.FullPath;
+                    if (szFolderPath != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_JOURNAL))
                     {
-                        szdflp = szdflp.Replace(tnd1.Text, "");
-                        foreach (var itm in szdflp.Split(chrFlag1))
+                        szFolderPath = szFolderPath.Replace(tnd1.Text, "");
+                        foreach (var itm in szFolderPath.Split(chrSeparator))
                         {
                             if (itm != "")
                             {
-                                x = x + itm + chrFlag1;
-                                var imd = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
+                                szKey = szKey + itm + chrSeparator;
+                                var imageIndex = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
 
-                                TreeNode[] tnd2 = tnd1.Nodes.Find(x, true);
+                                TreeNode[] tnd2 = tnd1.Nodes.Find(szKey, true);
                                 if (tnd2.Length == 0)
                                 {
-                                    tnd = tnd == null ? tnd1.Nodes.Add(x, itm, imd, imd) : tnd.Nodes.Add(x, itm, imd, imd);
+                                    tnd = tnd == null ? tnd1.Nodes.Add(szKey, itm, imageIndex, imageIndex) : tnd.Nodes.Add(szKey, itm, imageIndex, imageIndex);
                                 }
                                 else
                                 {
@@ -302,23 +302,23 @@ public partial class Form1 : Form
                 }
                 else if (szType == Constants.g_conv_type_NOTE)
                 {
-                    string x = "";
+                    string szKey = "";
                     TreeNode tnd = null;
-                    var szdflp = flist.FullPath;
-                    if (szdflp != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_NOTE))
+                    var szFolderPath = flist.FullPath;
+                    if (szFolderPath != null && flist.folderInfo.ContainerClass.ToLower().Contains(Constants.g_conv_type_NOTE))
                     {
-                        szdflp = szdflp.Replace(tnd1.Text, "");
-                        foreach (var itm in szdflp.Split(chrFlag1))
+                        szFolderPath = szFolderPath.Replace(tnd1.Text, "");
+                        foreach (var itm in szFolderPath.Split(chrSeparator))
                         {
                             if (itm != "")
                             {
-                                x = x + itm + chrFlag1;
-                                var imd = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
+                                szKey = szKey + itm + chrSeparator;
+                                var imageIndex = getFileTypeIndex(itm, flist.folderInfo.ContainerClass);
 
-                                TreeNode[] tnd2 = tnd1.Nodes.Find(x, true);
+                                TreeNode[] tnd2 = tnd1.Nodes.Find(szKey, true);
                                 if (tnd2.Length == 0)
                                 {
-                                    tnd = tnd == null ? tnd1.Nodes.Add(x, itm, imd, imd) : tnd.Nodes.Add(x, itm, imd, imd);
+                                    tnd = tnd == null ? tnd1.Nodes.Add(szKey, itm, imageIndex, imageIndex) : tnd.Nodes.Add(szKey, itm, imageIndex, imageIndex);
                                 }
                                 else
                                 {
